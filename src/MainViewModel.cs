@@ -84,7 +84,7 @@ namespace TextEditor.ViewModels
             {
                 var folder = await file.GetParentAsync();
 
-                var provider = folder.Provider;
+                var provider = folder?.Provider;
                 // Deferring updates stops the file's provider from syncing the file until
                 // CompleteUpdatesAsync runs, so it never syncs a half-written file.
                 CachedFileManager.DeferUpdates(file);
