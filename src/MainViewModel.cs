@@ -109,9 +109,9 @@ namespace TextEditor.ViewModels
                     // one list of four.
                     foreach (string key in FileTypeList.Keys)
                     {
-                        foreach (string i in FileTypeList[key])
+                        foreach (string extension in FileTypeList[key])
                         {
-                            picker.FileTypeFilter.Add(i);
+                            picker.FileTypeFilter.Add(extension);
                         }
                     }
 
