@@ -119,8 +119,7 @@ namespace TextEditor.ViewModels
 
                     if (file != null)
                     {
-                        var text = await FileIO.ReadTextAsync(file);
-                        Text = text;
+                        Text = await FileIO.ReadTextAsync(file);
                         FileName = file.Name;
                     }
                 }
